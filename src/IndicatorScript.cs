@@ -1,0 +1,22 @@
+using UnityEngine;
+using System.Collections;
+
+public class IndicatorScript : MonoBehaviour {
+
+
+	// Use this for initialization
+	void Start () {
+		StartCoroutine (Blink ());
+	}
+
+	IEnumerator Blink(){
+		yield return new WaitForSeconds (0.5f);
+		gameObject.SetActive (!gameObject.activeSelf);
+		StartCoroutine (Blink ());
+	}
+
+
+	void Update () {
+	
+	}
+}
