@@ -64,7 +64,8 @@ namespace UnityEngine
 
 		public Component AddComponent(Type type) { return Attach((Component)Activator.CreateInstance(type)); }
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
+		public T GetComponent<T>() { return GetComponents<T>().FirstOrDefault(); }
+		public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
 		public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
 		public T[] GetComponentsInChildren<T>()
