@@ -51,16 +51,20 @@ public static class Scenes
 		return go.AddComponent<T>();
 	}
 
-	// A panel whose children 1 to slides slide in from below.
-	static GameObject Panel(string name, int slides, bool active = false)
+	// Slides in from below to its place.
+	static GameObject Sliding(string name, GameObject parent = null, bool active = true)
 	{
-		GameObject panel = Obj(name, null, active);
+		TweenPosition tween = Add<TweenPosition>(name, parent, active);
+		tween.from = tween.transform.localPosition = new Vector3(0, -800, 0);
+		return tween.gameObject;
+	}
+
+	// A panel whose children 1 to slides slide in.
+	static GameObject Panel(string name, int slides)
+	{
+		GameObject panel = Obj(name, null, false);
 		Obj("Background", panel);
-		for (int i = 1; i <= slides; i++)
-		{
-			TweenPosition tween = Add<TweenPosition>(name + "Slide" + i, panel);
-			tween.from = tween.transform.localPosition = new Vector3(0, -800, 0);
-		}
+		for (int i = 1; i <= slides; i++) Sliding(name + "Slide" + i, panel);
 		return panel;
 	}
 
@@ -148,6 +152,7 @@ public static class Scenes
 	static GameObject Level(int n)
 	{
 		GameObject level = Obj("Level" + n, null, false);
+		level.transform.position = new Vector3(1000f * n, 0, 0);
 		Obj("START", level);
 		for (int i = 1; i <= (n == 1 || n == 4 || n == 5 || n == 8 ? 3 : 1); i++)
 		{
@@ -174,7 +179,7 @@ public static class Scenes
 		gm.Cars = Enumerable.Range(1, 5).Select(Truck).ToArray();
 		gm.Levels = Enumerable.Range(1, 8).Select(Level).ToArray();
 		gm.CameraMain = Obj("MainCamera");
-		gm.briefingPanel = Add<TweenPosition>("BriefingPanel", null, false).gameObject;
+		gm.briefingPanel = Sliding("BriefingPanel", null, false);
 		gm.TrafficText = Obj("TrafficText", null, false);
 		gm.SideCam = Add<Camera>("SideCamera").gameObject;
 		gm.parkingImage = Add<Image>("ParkingImage", null, false).gameObject;
@@ -212,8 +217,8 @@ public static class Scenes
 		ui.LevelSuccessPanel = SuccessPanel();
 		ui.LevelFailPanel = Panel("LevelFailPanel", 2);
 		ui.gameoverText = Add<Text>("GameOverText", ui.LevelFailPanel);
-		ui.topBar = Add<TweenPosition>("TopBar").gameObject;
-		ui.bottomBar = Add<TweenPosition>("BottomBar").gameObject;
+		ui.topBar = Sliding("TopBar");
+		ui.bottomBar = Sliding("BottomBar");
 		ui.TextforStops = Add<Text>("TextforStops", null, false).gameObject;
 	}
 
@@ -221,7 +226,7 @@ public static class Scenes
 	{
 		ShipGameManager sg = Add<ShipGameManager>("GameManager");
 		sg.Ocean = Obj("Ocean");
-		sg.briefingPopup = Add<TweenPosition>("BriefingPopup").gameObject;
+		sg.briefingPopup = Sliding("BriefingPopup");
 		sg.inGameUI = Obj("InGameUI", null, false);
 		sg.pausePanel = Panel("PausePanel", 3);
 		sg.LevelSuccessPanel = SuccessPanel();

@@ -156,7 +156,7 @@ public class ShopScript : MonoBehaviour,GssAdSdk.IuserInIcentivizedCallback {
 		WeaponMain.SetActive (true);
 		
 		//Locking and Unlocking Adjustments
-		for(int i = 2; i <= 2; i++){
+		for(int i = 2; i <= 3; i++){
 			if (PlayerPrefs.GetInt ("Weapon" + i, 0) == 1) {
 				WeaponButtons [i - 1].transform.Find ("buy").gameObject.SetActive (false);
 			}

@@ -274,16 +274,15 @@ public class UIManager : MonoBehaviour {
 	public void hornSoundPlay()         
 	{
 		// The check keeps a held horn from restarting the clip.
-		if(!GM.SirenSound.isPlaying)
+		if(!hornSound.isPlaying)
 		{
-			GM.SirenSound.Play();
+			hornSound.Play();
 			
 		}
 	}
 	
 	public void hornSoundStop()         
 	{
-		// Stops the siren even if SirenToggle started it.
-		GM.SirenSound.Stop();
+		hornSound.Stop();
 	}
 }
