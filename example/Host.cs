@@ -59,7 +59,7 @@ public static class Host
 				return true;
 			case "key/3":
 				KeyCode key;
-				if (!Enum.TryParse(w[1], out key)) Say("no key " + w[1]);
+				if (!Enum.TryParse(w[1], out key) || !Enum.IsDefined(key)) Say("no key " + w[1]);
 				else
 				{
 					Engine.held.Add(key);
