@@ -78,8 +78,8 @@ public static class Host
 				if ((a = Find(w[1])) != null && (b = Find(w[2])) != null) Act(() => Engine.Part(a, b));
 				return true;
 			case "select/3":
-				UIPopupList list = (a = Find(w[1])) == null ? null : a.GetComponent<UIPopupList>();
-				if (a == null) return true;
+				if ((a = Find(w[1])) == null) return true;
+				UIPopupList list = a.GetComponent<UIPopupList>();
 				if (list == null || !list.items.Contains(w[2])) Say(w[1] + " offers no item " + w[2]);
 				else Act(() => list.value = w[2]);
 				return true;

@@ -179,9 +179,12 @@ namespace UnityEngine
 			t.frame = frame;
 			try
 			{
-				if (!t.routine.MoveNext()) t.done = true;
-				var wait = t.routine.Current as WaitForSeconds;
-				t.until = time + (wait == null ? 0 : wait.seconds);
+				if (t.routine.MoveNext())
+				{
+					var wait = t.routine.Current as WaitForSeconds;
+					t.until = time + (wait == null ? 0 : wait.seconds);
+				}
+				else t.done = true;
 			}
 			catch (Exception e)
 			{
@@ -227,6 +230,7 @@ namespace UnityEngine
 			Collider ca = a.GetComponent<Collider>(), cb = b.GetComponent<Collider>();
 			if ((ca && ca.isTrigger) || (cb && cb.isTrigger))
 			{
+				if (contacts.Any(c => Pair(c, a, b))) return;
 				contacts.Add(new[] { a, b });
 				Meet(a, b, "OnTriggerEnter");
 				return;
@@ -237,7 +241,12 @@ namespace UnityEngine
 
 		public static void Part(GameObject a, GameObject b)
 		{
-			if (contacts.RemoveAll(c => (c[0] == a && c[1] == b) || (c[0] == b && c[1] == a)) > 0) Meet(a, b, "OnTriggerExit");
+			if (contacts.RemoveAll(c => Pair(c, a, b)) > 0) Meet(a, b, "OnTriggerExit");
+		}
+
+		static bool Pair(GameObject[] contact, GameObject a, GameObject b)
+		{
+			return (contact[0] == a && contact[1] == b) || (contact[0] == b && contact[1] == a);
 		}
 
 		static void Meet(GameObject a, GameObject b, string message)
