@@ -79,13 +79,13 @@ namespace UnityEngine
 			Time.unscaledDeltaTime = Step;
 			Time.deltaTime = Step * Time.timeScale;
 			time += Time.deltaTime;
-			for (List<MonoBehaviour> fresh; (fresh = Live(b => !b.awoken)).Count > 0;)
+			for (List<MonoBehaviour> fresh; (fresh = Live<MonoBehaviour>(b => !b.awoken)).Count > 0;)
 				foreach (MonoBehaviour b in fresh)
 				{
 					b.awoken = true;
 					Message(b, "Awake");
 				}
-			foreach (MonoBehaviour b in Live(b => b.awoken && !b.started && b.enabled))
+			foreach (MonoBehaviour b in Live<MonoBehaviour>(b => b.awoken && !b.started && b.enabled))
 			{
 				b.started = true;
 				Message(b, "Start");
@@ -109,18 +109,17 @@ namespace UnityEngine
 				t.done = t.done || t.routine == null || !t.owner;
 			}
 			timers.RemoveAll(t => t.done);
-			foreach (Animation a in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Animation>().Where(a => a.enabled).ToList())
-				a.Advance(Time.deltaTime);
+			foreach (Animation a in Live<Animation>(a => a.enabled)) a.Advance(Time.deltaTime);
 		}
 
-		static List<MonoBehaviour> Live(Func<MonoBehaviour, bool> which)
+		static List<T> Live<T>(Func<T, bool> which)
 		{
-			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().Where(which).ToList();
+			return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().Where(which).ToList();
 		}
 
 		static void Each(string message)
 		{
-			foreach (MonoBehaviour b in Live(b => b.started)) if (b.enabled) Message(b, message);
+			foreach (MonoBehaviour b in Live<MonoBehaviour>(b => b.started)) if (b.enabled) Message(b, message);
 		}
 
 		internal static MethodInfo Method(Type type, string name, int parameters)
