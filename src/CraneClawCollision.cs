@@ -70,7 +70,9 @@ public class CraneClawCollision : MonoBehaviour {
 	}
 
 	IEnumerator CallLevelSuccess(){
-		PlayerPrefs.SetInt ("UnlockedLevel", 6);
+		if (PlayerPrefs.GetInt ("UnlockedLevel") < 6) {
+			PlayerPrefs.SetInt ("UnlockedLevel", 6);
+		}
 		yield return new WaitForSeconds (2f);
 		GameObject.Find ("GameManager").GetComponent<ShipGameManager> ().ShowLevelSuccess();
 

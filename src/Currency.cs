@@ -14,6 +14,7 @@ public class Currency
 
     public static void UpdateCoins ( int coins, bool deductCoins )
     {
+		ManagePlayerPrefs();
         if (deductCoins == false)
         {
             _Coins += coins;

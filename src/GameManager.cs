@@ -290,6 +290,7 @@ public class GameManager : MonoBehaviour {
 		if(StopsCount > 0)
 		{
 			// remove instantiated objet from objects list..
+			GetClosestStop ();
 			objectsList.RemoveAt (index);
 			currentMin = 1000;
 			GetClosestStop ();

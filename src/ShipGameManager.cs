@@ -43,7 +43,7 @@ public class ShipGameManager : MonoBehaviour {
 			countDownSeconds -= Time.deltaTime;
 
 			// Example: 125.4 s left gives minutes 2 and seconds round(5.4) = 5, shown as "02:05".
-			float minutes = Mathf.Floor (countDownSeconds / 60);
+			float minutes = Mathf.Floor (Mathf.RoundToInt (countDownSeconds) / 60f);
 			float seconds = Mathf.RoundToInt (countDownSeconds % 60);
 			string MM = string.Empty;
 			string SS = string.Empty;
@@ -172,7 +172,7 @@ public class ShipGameManager : MonoBehaviour {
 	}
 	IEnumerator ShowADFail()
 	{
-		yield return new WaitForSeconds (0.1f);
+		yield return new WaitForSecondsRealtime (0.1f);
 		GssAdSdk.MelrovikAds.showUnityVideo ();
 	}
 	public void BoatReached()

@@ -148,6 +148,7 @@ public class StopCollision : MonoBehaviour {
 	{
 		if( ColObj.tag == "Player" && isDone == false)            
 		{
+			curr_time = 0;
 			parkingImage.GetComponent<Image>().fillAmount = 0;
 			parkingImage.SetActive (true);
 		}

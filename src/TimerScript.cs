@@ -17,9 +17,9 @@ public class TimerScript : MonoBehaviour {
 		if ((gameObject.GetComponent<GameManager>().gameState == GameManager.GameState.InGame) && (canCountDown)) {
 
 			countDownSeconds = countDownSeconds - Time.deltaTime;
-			float seconds1 = Mathf.Floor (countDownSeconds / 60f);
+			float seconds1 = Mathf.Floor (Mathf.RoundToInt (countDownSeconds) / 60f);
 			// Seconds are rounded, so a remainder of 59.6 gives 60, which the check below shows as
-			// "00".
+			// "00" while the minutes above count it.
 			float seconds2 = Mathf.RoundToInt(countDownSeconds % 60f);
 			string m1 = string.Empty;
 			string s1 = string.Empty;

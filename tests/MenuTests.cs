@@ -8,9 +8,10 @@ public class MenuTests : World
 	[Fact]
 	public void CoinsAreAddedAndDeductedNeverBelowZeroInPlayerPrefs()
 	{
+		PlayerPrefs.SetInt("Coins", 50);
 		Currency.UpdateCoins(300, false);
 		Currency.UpdateCoins(100, true);
-		Assert.Equal(200, Pref("Coins"));
+		Assert.Equal(250, Pref("Coins"));
 		Currency.UpdateCoins(500, true);
 		Assert.Equal(0, Currency.GetCoinAmount());
 		PlayerPrefs.SetInt("Coins", 70);

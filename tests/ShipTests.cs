@@ -59,6 +59,8 @@ public class ShipTests : World
 		Assert.Equal("00:01", C<Text>("TimerText").text);
 		Assert.True(On("LevelFailPanel"));
 		Assert.Equal(0f, Time.timeScale);
+		Play("wait 0.2");
+		Assert.Contains("[ads] video", Log.ToString());
 	}
 
 	[Fact]
@@ -88,10 +90,12 @@ public class ShipTests : World
 	}
 
 	[Fact]
-	public void TheBoatNeverLowersProgress()
+	public void TheBoatAndTheCraneNeverLowerProgress()
 	{
-		PlayerPrefs.SetInt("UnlockedLevel", 6);
+		PlayerPrefs.SetInt("UnlockedLevel", 8);
 		Play("load 6", "touch Boat Goal");
-		Assert.Equal(6, Pref("UnlockedLevel"));
+		Assert.Equal(8, Pref("UnlockedLevel"));
+		Play("load 4", "touch Claw Container", "touch Claw ContainerPositionObj", "touch Claw Container#2", "touch Claw ContainerPositionObj");
+		Assert.Equal(8, Pref("UnlockedLevel"));
 	}
 }

@@ -14,7 +14,6 @@ public abstract class World
 	{
 		Engine.Reset();
 		Scenes.Install();
-		Currency.GetCoinAmount(); // the game's coin cache reads the emptied PlayerPrefs
 		Console.SetOut(Log);
 	}
 

@@ -64,6 +64,13 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
+	// Counts unscaled time, so it ends while timeScale is 0.
+	public class WaitForSecondsRealtime
+	{
+		internal readonly float seconds;
+		public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; }
+	}
+
 	public class Coroutine { }
 
 	public class Texture : Object { }

@@ -31,7 +31,7 @@ namespace UnityEngine
 			public Object victim;
 			public double until;
 			public int frame;
-			public bool done;
+			public bool done, real;
 		}
 
 		public static IReadOnlyList<GameObject> Objects { get { return objects; } }
@@ -102,7 +102,7 @@ namespace UnityEngine
 			Each("Update");
 			foreach (Timer t in timers.ToList())
 			{
-				if (t.done || t.frame == frame || time + 1e-6 < t.until) continue;
+				if (t.done || t.frame == frame || (t.real ? frame * (double)Step : time) + 1e-6 < t.until) continue;
 				if (t.victim != null) Remove(t.victim);
 				else if (t.owner && t.routine != null) Resume(t);
 				else if (t.owner) Message(t.owner, t.invoke);
@@ -181,7 +181,9 @@ namespace UnityEngine
 				if (t.routine.MoveNext())
 				{
 					var wait = t.routine.Current as WaitForSeconds;
-					t.until = time + (wait == null ? 0 : wait.seconds);
+					var real = t.routine.Current as WaitForSecondsRealtime;
+					t.real = real != null;
+					t.until = t.real ? frame * (double)Step + real.seconds : time + (wait == null ? 0 : wait.seconds);
 				}
 				else t.done = true;
 			}
