@@ -17,36 +17,36 @@ public class TimerScript : MonoBehaviour {
 		if ((gameObject.GetComponent<GameManager>().gameState == GameManager.GameState.InGame) && (canCountDown)) {
 
 			countDownSeconds = countDownSeconds - Time.deltaTime;
-			float seconds1 = Mathf.Floor (Mathf.RoundToInt (countDownSeconds) / 60f);
+			float minutes = Mathf.Floor (Mathf.RoundToInt (countDownSeconds) / 60f);
 			// Seconds are rounded, so a remainder of 59.6 gives 60, which the check below shows as
 			// "00" while the minutes above count it.
-			float seconds2 = Mathf.RoundToInt(countDownSeconds % 60f);
-			string m1 = string.Empty;
-			string s1 = string.Empty;
-			if (seconds1 < 10) {
-				m1 = "0" + seconds1.ToString ();
+			float seconds = Mathf.RoundToInt(countDownSeconds % 60f);
+			string MM = string.Empty;
+			string SS = string.Empty;
+			if (minutes < 10) {
+				MM = "0" + minutes.ToString ();
 			} else {
-				m1 = seconds1.ToString ();
+				MM = minutes.ToString ();
 			}
-			if (seconds2 < 10) {
-				s1 = "0" + Mathf.RoundToInt (seconds2).ToString ();
+			if (seconds < 10) {
+				SS = "0" + Mathf.RoundToInt (seconds).ToString ();
 			} else {
-				s1 = seconds2.ToString ();
+				SS = seconds.ToString ();
 			}
 
 
-			if(seconds2==60){
-				s1 = "00";
+			if(seconds==60){
+				SS = "00";
 			}
 				
-			countDownText.text = m1+":"+s1;
+			countDownText.text = MM+":"+SS;
 
 			// Failure fires while the display reads 00:01, about 0.5–1.5 s before zero.
-			if(m1=="00" && s1 == "01")
+			if(MM=="00" && SS == "01")
 			{
 				print("LEVEL FAILED");
-				((GameManager)GetComponent<GameManager>()).gameoverTextGM = "Time Over";
-				((GameManager)GetComponent<GameManager>()).LevelFailed();
+				GetComponent<GameManager>().gameoverTextGM = "Time Over";
+				GetComponent<GameManager>().LevelFailed();
 
 			}
 		}
