@@ -128,32 +128,32 @@ public class GameManager : MonoBehaviour {
 
 		Bus.GetComponent<RadarDrive> ().trackedObjects = new List<GameObject> ();
 
-		foreach(Transform AllOne in CurrentLevelObject.transform)
+		foreach(Transform child in CurrentLevelObject.transform)
 		{
-			if(AllOne.gameObject.name == "START")
+			if(child.gameObject.name == "START")
 			{
-				StartPoint = AllOne.gameObject;
+				StartPoint = child.gameObject;
 			}
 
 
-			if(AllOne.gameObject.name.Contains("EndPoint"))
+			if(child.gameObject.name.Contains("EndPoint"))
 			{
-				Bus.GetComponent<RadarDrive> ().trackedObjects.Add (AllOne.gameObject);
-				endpointsList.Add (AllOne.gameObject);
+				Bus.GetComponent<RadarDrive> ().trackedObjects.Add (child.gameObject);
+				endpointsList.Add (child.gameObject);
 				EndPoint = endpointsList [0];
 
 				if(CurrentLevelNum != 2 && CurrentLevelNum != 6)
 				EndPoint.SetActive (false);
 			}
 
-			if(AllOne.gameObject.tag == "time")
+			if(child.gameObject.tag == "time")
 			{
 				timeBar.SetActive (true);
 				GetComponent<TimerScript> ().canCountDown = true;
-				GetComponent<TimerScript> ().countDownSeconds = int.Parse (AllOne.gameObject.name);
+				GetComponent<TimerScript> ().countDownSeconds = int.Parse (child.gameObject.name);
 			}
 
-			if(AllOne.gameObject.name == "PickupLevel")
+			if(child.gameObject.name == "PickupLevel")
 			{
 				PickupLevel = true;
 			}
@@ -161,11 +161,11 @@ public class GameManager : MonoBehaviour {
 				PickupLevel =false;
 
 			print ("PICK UP LEVEL: " + PickupLevel);
-			if(AllOne.gameObject.name == "Stop")
+			if(child.gameObject.name == "Stop")
 			{
-				Bus.GetComponent<RadarDrive> ().trackedObjects.Add (AllOne.gameObject);
+				Bus.GetComponent<RadarDrive> ().trackedObjects.Add (child.gameObject);
 				StopsCount += 1;
-				objectsList.Add (AllOne.gameObject);
+				objectsList.Add (child.gameObject);
 			}
 		}
 
@@ -247,11 +247,11 @@ public class GameManager : MonoBehaviour {
 
 		gameState = GameState.InGame;
 		currentCamTarget = Bus;
-		foreach(Transform AllOne in Bus.transform)
+		foreach(Transform child in Bus.transform)
 		{
-			if(AllOne.gameObject.name == "engineidle" )
+			if(child.gameObject.name == "engineidle" )
 			{
-				AllOne.gameObject.SetActive (true);
+				child.gameObject.SetActive (true);
 			}
 		}
 		GameObject.Find ("UIManager").GetComponent<UIManager> ().EnableGamePlayUI ();
@@ -302,18 +302,18 @@ public class GameManager : MonoBehaviour {
 
 	public void StopReverseSound()
 	{
-		foreach (Transform Stop in Bus.transform) {
-			if (Stop.gameObject.name == "reversebeep") {
-				Stop.gameObject.GetComponent<AudioSource> ().volume = 0f;
+		foreach (Transform child in Bus.transform) {
+			if (child.gameObject.name == "reversebeep") {
+				child.gameObject.GetComponent<AudioSource> ().volume = 0f;
 			}
 		}
 	}
 
 	public void PlayReverseSound()
 	{
-		foreach (Transform Stop in Bus.transform) {
-			if (Stop.gameObject.name == "reversebeep") {
-				Stop.gameObject.GetComponent<AudioSource> ().volume = 1f;
+		foreach (Transform child in Bus.transform) {
+			if (child.gameObject.name == "reversebeep") {
+				child.gameObject.GetComponent<AudioSource> ().volume = 1f;
 			}
 		}
 	}
@@ -326,9 +326,9 @@ public class GameManager : MonoBehaviour {
 			PlayerPrefs.SetInt ("UnlockedLevel", CurrentLevelNum + 1);
 		}
 
-		foreach (Transform Stop in Bus.transform) {
-			if (Stop.gameObject.name == "reversebeep") {
-				Stop.gameObject.SetActive (false);
+		foreach (Transform child in Bus.transform) {
+			if (child.gameObject.name == "reversebeep") {
+				child.gameObject.SetActive (false);
 			}
 		}
 		SirenSound.Stop ();
@@ -340,9 +340,9 @@ public class GameManager : MonoBehaviour {
 		print ("=============LEVEL FAILED=============");
 		gameState = GameState.LevelFail;
 		Map.SetActive (false);
-		foreach (Transform Stop in Bus.transform) {
-			if (Stop.gameObject.name == "reversebeep") {
-				Stop.gameObject.SetActive (false);
+		foreach (Transform child in Bus.transform) {
+			if (child.gameObject.name == "reversebeep") {
+				child.gameObject.SetActive (false);
 			}
 		}
 		SirenSound.Stop ();
