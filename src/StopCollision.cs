@@ -22,7 +22,7 @@ public class StopCollision : MonoBehaviour {
 	public GameObject parkingImage;          
 	float curr_time ;
 
-	Quaternion originalBusPos;
+	Quaternion originalBusRotation;
 	GameObject AnimatedCam;
 
 	bool canMoveFruitMan;
@@ -122,26 +122,25 @@ public class StopCollision : MonoBehaviour {
 		// The integer Random.Range excludes its upper bound, so this loads Man1, Man2 or Man3.
 		int i = Random.Range (1,4);
 
-		GameObject MANN = Instantiate(Resources.Load("Man"+i)) as GameObject;
-		MAN = MANN;
+		MAN = Instantiate(Resources.Load("Man"+i)) as GameObject;
 		if (isRight) {
-			MANN.transform.position = GM.Bus.transform.GetChild (1).position;
-			MANN.transform.rotation = GM.Bus.transform.GetChild (1).rotation;
+			MAN.transform.position = GM.Bus.transform.GetChild (1).position;
+			MAN.transform.rotation = GM.Bus.transform.GetChild (1).rotation;
 		} else {
-			MANN.transform.position = GM.Bus.transform.GetChild (2).position;
-			MANN.transform.rotation = GM.Bus.transform.GetChild (2).rotation;
+			MAN.transform.position = GM.Bus.transform.GetChild (2).position;
+			MAN.transform.rotation = GM.Bus.transform.GetChild (2).rotation;
 		}
 
-		if (MANN.GetComponent<Rigidbody> ().constraints != RigidbodyConstraints.FreezeRotation) {
-			MANN.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.FreezeRotation;
+		if (MAN.GetComponent<Rigidbody> ().constraints != RigidbodyConstraints.FreezeRotation) {
+			MAN.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.FreezeRotation;
 		}
 
-		MANN.GetComponent<Animator>().SetFloat("Speed",0.5f);
+		MAN.GetComponent<Animator>().SetFloat("Speed",0.5f);
 
 		MoveManOut1 = true;
 		// MAN keeps the reference after destruction. The LookAt in Update runs only while
 		// CanLookat is set.
-		Destroy(MANN,4f);
+		Destroy(MAN,4f);
 	}
 
 	void OnTriggerEnter(Collider ColObj)          
@@ -204,7 +203,7 @@ public class StopCollision : MonoBehaviour {
 				
 				// Only the rotation is stored and later restored, so the bus keeps the stop's
 				// position.
-				originalBusPos = GM.Bus.transform.rotation;
+				originalBusRotation = GM.Bus.transform.rotation;
 				GM.Bus.transform.position = gameObject.transform.position;
 				GM.Bus.transform.rotation = gameObject.transform.rotation;
 				StartCoroutine("BrakeBus");
@@ -254,7 +253,7 @@ public class StopCollision : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		UI_Manager.TextforStops.SetActive(false);
 		UI_Manager.EnableGamePlayUI();
-		GM.Bus.transform.rotation = originalBusPos;
+		GM.Bus.transform.rotation = originalBusRotation;
 		AnimatedCam.SetActive(false);
 
 		if(GM.CurrentLevelNum == 1 || GM.CurrentLevelNum == 2 || GM.CurrentLevelNum == 3)
