@@ -11,7 +11,7 @@ public class CraneClawCollision : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Parent = gameObject.transform.parent.parent.GetComponent <CraneMovement> () as CraneMovement;
+		Parent = gameObject.transform.parent.parent.GetComponent <CraneMovement> ();
 	}
 	
 	// Update is called once per frame
@@ -57,12 +57,12 @@ public class CraneClawCollision : MonoBehaviour {
 			else{
 				container.transform.position = new Vector3(-1881.64f, 5.1f, 22.4f);
 				container.transform.eulerAngles = new Vector3 (-90f, -89.1601f, 0f);
-				gameObject.transform.parent.parent.GetComponent<CraneMovement>().moveRight = false;
-				gameObject.transform.parent.parent.GetComponent<CraneMovement>().moveLeft = false;
-				gameObject.transform.parent.parent.GetComponent<CraneMovement>().turnLeft = false;
-				gameObject.transform.parent.parent.GetComponent<CraneMovement>().turnRight = false;
-				gameObject.transform.parent.parent.GetComponent<CraneMovement>().clawup = false;
-				gameObject.transform.parent.parent.GetComponent<CraneMovement>().clawdown = false;
+				Parent.moveRight = false;
+				Parent.moveLeft = false;
+				Parent.turnLeft = false;
+				Parent.turnRight = false;
+				Parent.clawup = false;
+				Parent.clawdown = false;
 				StartCoroutine (CallLevelSuccess ());
 			}
 			isLoaded = false;

@@ -96,17 +96,15 @@ public class EndPointCollision : MonoBehaviour {
 		yield return new WaitForSeconds(time);
 
 
-		GameObject Man1 = null;
-		Man1 = Instantiate (Resources.Load (manObject)) as GameObject;
-		MAN = Man1;
+		MAN = Instantiate (Resources.Load (manObject)) as GameObject;
 
-		Man1.transform.position = GM.Bus.transform.GetChild (1).position;
-		Man1.transform.rotation = GM.Bus.transform.GetChild (1).rotation;
+		MAN.transform.position = GM.Bus.transform.GetChild (1).position;
+		MAN.transform.rotation = GM.Bus.transform.GetChild (1).rotation;
 
-		if(Man1.GetComponent<Rigidbody>().constraints !=  (RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationX |  RigidbodyConstraints.FreezeRotationY))
-			Man1.GetComponent<Rigidbody>().constraints = (RigidbodyConstraints.FreezeRotationZ | RigidbodyConstraints.FreezeRotationX |  RigidbodyConstraints.FreezeRotationY);
-		Man1.GetComponent<Animator> ().SetFloat ("Speed", 1f);
-		Destroy (Man1, 4f);
+		if(MAN.GetComponent<Rigidbody>().constraints !=  RigidbodyConstraints.FreezeRotation)
+			MAN.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
+		MAN.GetComponent<Animator> ().SetFloat ("Speed", 1f);
+		Destroy (MAN, 4f);
 	}
 
 	IEnumerator StartAnimations(){
