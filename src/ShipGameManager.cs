@@ -143,7 +143,7 @@ public class ShipGameManager : MonoBehaviour {
 		// Grants 400 coins with the flag false, whereas shop purchases pass true.
 		Currency.UpdateCoins (400,false);
 
-		PlayerPrefs.SetInt ("LevelStars" + 3, 2); //set Stars according to Player Performance Any variable Btw 0 - 3.
+		PlayerPrefs.SetInt ("LevelStars" + curLvlNum, 2); //set Stars according to Player Performance Any variable Btw 0 - 3.
 
 
 		StartCoroutine ("ShowADSuccess");

@@ -39,7 +39,7 @@ public class UIManager : MonoBehaviour {
 		// centred.
 		if(GM.CurrentLevelNum >= 15){
 			LevelSuccessPanel.transform.GetChild(0).gameObject.SetActive(false);
-			LevelSuccessPanel.transform.GetChild (1).transform.localPosition = new Vector3 (0,0,0);
+			LevelSuccessPanel.transform.GetChild (1).transform.localPosition = Vector3.zero;
 		}
 
 		// Called from Start, so the game starts and the engine button shows without a tap.
@@ -233,7 +233,7 @@ public class UIManager : MonoBehaviour {
 
         // Stops the pulsing tween and fixes the button at its normal scale.
         sender.GetComponent<TweenScale>().enabled = false;
-        sender.transform.localScale = new Vector3(1,1,1);
+        sender.transform.localScale = Vector3.one;
 		StartCoroutine("DisableEngineBtn");
 	}
 
