@@ -61,10 +61,10 @@ public class StopCollision : MonoBehaviour {
 	{
 		if(GM.PickupLevel)
 		{
-			Animator[] anim = gameObject.GetComponentsInChildren<Animator>();
-			foreach (Animator st in anim) {
+			Animator[] animators = gameObject.GetComponentsInChildren<Animator>();
+			foreach (Animator animator in animators) {
 					
-					st.SetFloat("Speed",0.6f);
+					animator.SetFloat("Speed",0.6f);
 			}
 			foreach(Transform child in transform)
 			{
