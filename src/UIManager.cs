@@ -33,7 +33,7 @@ public class UIManager : MonoBehaviour {
 		
 		btnTap=GameObject.Find("BtnTap").GetComponent<AudioSource>();
 		GM = GameObject.Find("GameManager").GetComponent<GameManager>();
-		Lifter = GameObject.Find("GameManager").GetComponent<GameManager>().Bus;
+		Lifter = GM.Bus;
 
 		// From level 15 on, the success panel's first child is hidden and its second child is
 		// centred.
